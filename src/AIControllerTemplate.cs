@@ -1,0 +1,68 @@
+using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
+
+public class AIControllerTemplate : MonoBehaviour {
+
+	public GameObject CarModels;
+	public Track track;
+	public SliderPositionDisplay slider;
+	public PlayerComponentTemplate player;
+
+
+	public AIControllerTemplate() {
+
+	}
+
+
+	private GameObject SelectModel(int i) {
+		return CarModels.transform.GetChild(i).gameObject;
+	}
+
+
+	public void Spawn(Transform p) {
+		// Random.Range with ints never returns the upper bound, so any child index can be picked;
+		// an empty CarModels makes GetChild fail.
+		GameObject car = SelectModel(Random.Range(0,CarModels.transform.childCount));
+		GameObject c = Instantiate(car);
+		c.transform.position = p.position;
+		c.transform.rotation = p.rotation;
+		c.transform.localScale = p.localScale;
+		// The copy starts from rest at the spawn point.
+		c.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		c.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+		// Activated only after it has been placed and its motion cleared.
+		c.SetActive (true);
+		// The input component goes on this object, not on the spawned car; cc is the spawned car's
+		// CarController.
+		CarController cc = gameObject.AddComponent<CarUserCNControl>().m_Car = c.GetComponent<CarController> ();
+		CarAIControl ai = c.AddComponent<CarAIControl>();
+		cc.SetTractionControlValue (1f);
+		ControllerAI controllerAI = gameObject.AddComponent<ControllerAI>();
+
+		controllerAI.c = ai;
+		controllerAI.car = cc;
+		controllerAI.track = track;
+
+		// Lazily created; every Spawn adds one more entry.
+		if (player.enemies == null) {
+			player.enemies = new System.Collections.Generic.List<TrackController> ();
+		}
+		player.enemies.Add (controllerAI);
+		GetComponent<CarInfo> ().controller = controllerAI;
+		slider.car = GetComponent<CarInfo>();
+		TransformFollowAndSee followAndSee = gameObject.AddComponent<TransformFollowAndSee>();
+		followAndSee.position = c.transform;
+		followAndSee.smoothMove = 1000f;
+		followAndSee.smoothRotate = 5f;
+
+		// A kinematic rigidbody lets this trigger report contacts while it follows the car without
+		// being pushed by physics.
+		BoxCollider collider = gameObject.AddComponent<BoxCollider>();
+		collider.isTrigger = true;
+		Rigidbody r = gameObject.AddComponent<Rigidbody>();
+		r.isKinematic = true;
+	}
+
+
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using CnControls;
+using UnityStandardAssets.CrossPlatformInput;
+using UnityStandardAssets.Vehicles.Car;
+
+
+/// <summary>
+/// Turns the object around Z by the horizontal input.
+/// </summary>
+public class InputRotate : MonoBehaviour
+{
+    public float sense = 0.1f;
+
+    private void FixedUpdate()
+    {
+        // Scaled by frame time and sense, so the turn rate does not depend on frame rate.
+        float a = CnInputManager.GetAxis("Horizontal") * Time.deltaTime * sense;
+        transform.Rotate(0, 0, a);
+    }
+}
