@@ -1,6 +1,5 @@
 using UnityEngine;
 using CnControls;
-using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Vehicles.Car;
 
 
