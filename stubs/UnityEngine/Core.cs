@@ -24,9 +24,10 @@ namespace UnityEngine
     public override bool Equals(object o) { return base.Equals(o); }
     public override int GetHashCode() { return base.GetHashCode(); }
     public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Engine.Copy((GameObject)(Object)original); }
-    public static T FindObjectOfType<T>() where T : Object
+    public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+    public static T[] FindObjectsOfType<T>() where T : Object
     {
-      return Engine.components.OfType<T>().FirstOrDefault(c => c && (c as Component).gameObject.activeInHierarchy);
+      return Engine.components.OfType<T>().Where(c => c && (c as Component).gameObject.activeInHierarchy).ToArray();
     }
   }
 
@@ -42,7 +43,7 @@ namespace UnityEngine
     {
       this.name = name;
       Engine.objects.Add(this);
-      transform = (Transform)AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
+      AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
       foreach (var t in types.Where(t => t != typeof(RectTransform))) AddComponent(t);
     }
 
@@ -63,6 +64,7 @@ namespace UnityEngine
         if (GetComponent(r.type) == null) AddComponent(r.type);
       var c = (Component)Activator.CreateInstance(type, true);
       c.gameObject = this;
+      if (transform == null) transform = (Transform)c;
       components.Add(c);
       Engine.components.Add(c);
       if (!Engine.building && activeInHierarchy) Engine.Wake(c);
