@@ -16,7 +16,7 @@ namespace UnityStandardAssets.Vehicles.Car
     [SerializeField] float m_SteerHelper = 0.6f;
     [SerializeField] float m_TractionControl = 0.5f;
     [SerializeField] CarDriveType m_CarDriveType = CarDriveType.FourWheelDrive;
-    float steering, accel, footbrake;
+    float steering, accel, footbrake, handbrake;
 
     public float MaxSpeed { get { return m_Topspeed; } }
     /// <summary>km/h, whatever the direction.</summary>
@@ -40,11 +40,12 @@ namespace UnityStandardAssets.Vehicles.Car
       this.steering = Mathf.Clamp(steering, -1, 1);
       this.accel = Mathf.Clamp01(accel);
       this.footbrake = -Mathf.Clamp(footbrake, -1, 0);
+      this.handbrake = Mathf.Clamp01(handbrake);
     }
 
     /// <summary>Accel pushes by torque over mass (less for two driven wheels without traction
-    /// control) up to top speed; footbrake slows, then reverses; steering turns more the faster
-    /// the car goes, and the steer helper turns the motion with the heading.</summary>
+    /// control) up to top speed; footbrake slows, then reverses; handbrake only stops; steering
+    /// turns more the faster the car goes, and the steer helper turns the motion with the heading.</summary>
     void FixedUpdate()
     {
       var body = GetComponent<Rigidbody>();
@@ -53,8 +54,9 @@ namespace UnityStandardAssets.Vehicles.Car
       float grip = m_CarDriveType == CarDriveType.FourWheelDrive ? 1 : 0.5f + 0.5f * Mathf.Clamp01(m_TractionControl);
       float push = m_FullTorqueOverAllWheels / WheelRadius / body.mass * dt;
       speed += accel * push * grip;
-      if (footbrake > 0) speed = speed > 0 ? Mathf.Max(0, speed - footbrake * BrakeForce * dt) : speed - footbrake * push * grip;
-      if (accel == 0 && footbrake == 0) speed -= speed * Drag * dt;
+      if (footbrake > 0 && speed > 0 || handbrake > 0) speed = Mathf.Sign(speed) * Mathf.Max(0, Mathf.Abs(speed) - BrakeForce * dt);
+      else if (footbrake > 0) speed -= footbrake * push * grip;
+      else if (accel == 0) speed -= speed * Drag * dt;
       speed = Mathf.Clamp(speed, -top * ReverseShare, top);
       transform.rotation = Quaternion.AngleAxis(steering * TurnPerMs * speed * dt, Vector3.up) * transform.rotation;
       Vector3 along = transform.forward * speed;
