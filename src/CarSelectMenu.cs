@@ -114,6 +114,8 @@ public class CarSelectMenu : MonoBehaviour {
         for (int i = 0; i < 4; i++){
             GradeType grade = (GradeType)i;
             // The copy in grade keeps each lambda on its own index instead of the loop variable.
+            // Listeners of an earlier opening are dropped, so one click upgrades once.
+            gradeButtons[i].onClick.RemoveAllListeners();
             gradeButtons[i].onClick.AddListener(() => Upgrade(grade));
         }
         for (int car = 0; car < manager.cars.Length; car++)

@@ -83,9 +83,8 @@ public class ShopManager : MonoBehaviour {
         if (cars[selectedCar].cost == -1) locker.SetActive(false); else locker.SetActive(true);
     }
     public void BuySelected () {
-        // An owned car costs -1 and always passes, but never reaches the purchase twice since the
-        // cost becomes -1.
-        if (MoneyCount >= cars[selectedCar].cost) {
+        // An owned car costs -1 and is not bought again, which would add 1 to the money.
+        if (cars[selectedCar].cost != -1 && MoneyCount >= cars[selectedCar].cost) {
             MoneyCount -= cars[selectedCar].cost;
             cars[selectedCar].cost = -1;
             money.text = MoneyCount.ToString();

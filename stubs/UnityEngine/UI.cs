@@ -63,6 +63,7 @@ namespace UnityEngine.Events
   {
     List<UnityAction> calls = new List<UnityAction>();
     public void AddListener(UnityAction call) { calls.Add(call); }
+    public void RemoveAllListeners() { calls.Clear(); }
     public void Invoke() { calls.ToList().ForEach(c => c()); }
   }
 
