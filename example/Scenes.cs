@@ -94,6 +94,7 @@ public static class Scenes
       info.color = info.carModel = i;
       var turn = stand.AddComponent<InputRotate>();
       turn.sense = 5;
+      turn.enabled = i == 0;
       shop.bases.Add(turn);
       shop.cars[i] = new CarData { name = names[i], info = info, cost = costs[i], index = i };
       views.cameraPositions.Add(Point("CarView" + i, null, i * 6 - 6, 2, -6));
