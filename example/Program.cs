@@ -45,7 +45,8 @@ public static class Program
     Engine.Step();
   }
 
-  /// <summary>Every active Text, Slider and star row, and where the camera is.</summary>
+  /// <summary>Every active Text, Slider and star row, how far each car stand is turned, and where
+  /// the camera is.</summary>
   static void Show()
   {
     foreach (var c in UnityEngine.Object.FindObjectsOfType<Component>())
@@ -53,6 +54,7 @@ public static class Program
       if (c is Text t) Console.WriteLine(t.name + ": " + t.text);
       if (c is Slider s) Console.WriteLine(s.name + ": " + s.value.ToString("0.##") + " / " + s.maxValue.ToString("0.##"));
       if (c is StarLikeDisplay r) Console.WriteLine(r.name + ": " + new string('*', r.transform.Cast<Transform>().Count(x => x.gameObject.activeSelf)));
+      if (c is InputRotate) Console.WriteLine(c.name + " turned " + (2 * Math.Atan2(c.transform.rotation.z, c.transform.rotation.w) * 180 / Math.PI).ToString("0.#"));
       if (c is Camera) Console.WriteLine(c.name + " at " + c.transform.position);
     }
   }

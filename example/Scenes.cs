@@ -93,7 +93,7 @@ public static class Scenes
       info.drive = (CarDriveType)i;
       info.color = info.carModel = i;
       var turn = stand.AddComponent<InputRotate>();
-      turn.sense = 5;
+      turn.sense = 1;
       turn.enabled = i == 0;
       shop.bases.Add(turn);
       shop.cars[i] = new CarData { name = names[i], info = info, cost = costs[i], index = i };

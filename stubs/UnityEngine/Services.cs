@@ -64,7 +64,9 @@ namespace UnityEngine
     public static bool GetMouseButton(int button) { return false; }
     public static bool GetMouseButtonDown(int button) { return false; }
     public static bool GetMouseButtonUp(int button) { return false; }
-    public static float GetAxis(string name) { return 0; }
+    /// <summary>The engine's own axes by name, as the host sets them.</summary>
+    public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+    public static float GetAxis(string name) { return axes.TryGetValue(name, out var v) ? v : 0; }
 
     /// <summary>Host: a finger begins, moves to, or ends at position.</summary>
     public static void SetTouch(int fingerId, Vector2 position, TouchPhase phase)
