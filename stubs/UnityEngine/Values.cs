@@ -107,7 +107,6 @@ namespace UnityEngine
   {
     public float r, g, b, a;
     public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-    public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
   }
 
   public struct Rect
