@@ -32,9 +32,8 @@ public class AIControllerTemplate : MonoBehaviour {
 		c.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		// Activated only after it has been placed and its motion cleared.
 		c.SetActive (true);
-		// The input component goes on this object, not on the spawned car; cc is the spawned car's
-		// CarController.
-		CarController cc = gameObject.AddComponent<CarUserCNControl>().m_Car = c.GetComponent<CarController> ();
+		// cc is the spawned car's CarController; only the AI drives it.
+		CarController cc = c.GetComponent<CarController> ();
 		CarAIControl ai = c.AddComponent<CarAIControl>();
 		cc.SetTractionControlValue (1f);
 		ControllerAI controllerAI = gameObject.AddComponent<ControllerAI>();

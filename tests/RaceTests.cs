@@ -47,6 +47,7 @@ public class RaceTests
     Assert.Equal(slots.OrderBy(p => p), cars.Select(c => c.car.transform.position.ToString()).OrderBy(p => p));
     Assert.Equal("Car1(Clone)", Player.car.name);
     Assert.All(cars.OfType<ControllerAI>(), c => Assert.Same(c.car, c.c.GetComponent<CarController>()));
+    Assert.All(cars.OfType<ControllerAI>(), c => Assert.Null(c.GetComponent<CarUserCNControl>()));
     var follow = Play.Find<TransformFollowAndSee>("Camera");
     Assert.Equal(new[] { "Seat", "Look" }, new[] { follow.position.name, follow.lookAt.name });
     Assert.All(new[] { "PlayerPosition", "AI1Position", "AI2Position", "AI3Position" },

@@ -40,7 +40,7 @@ public class TouchTests
   }
 
   [Fact]
-  public void DpadArrowsDriveAndBrakeWithOneForwardedTouchAFrame()
+  public void DpadArrowsDriveAndBrakeAndLetGoOfFingersLiftedTogether()
   {
     Play.Load(2);
     Play.Do("touch 1 1100 210");
@@ -53,12 +53,10 @@ public class TouchTests
     Assert.True(Play.Find<PlayerTrackController>("Player").car.CurrentForwardSpeed < -1);
     Play.Do("release 2");
     Assert.Equal(0, Axis("Vertical"));
-    Input.SetTouch(3, new Vector2(1100, 90), TouchPhase.Began);
-    Play.Do("touch 4 1100 210");
-    Assert.Equal(-1, Axis("Vertical"));
-    Play.Do("release 3");
-    Assert.Equal(0, Axis("Vertical"));
+    Play.Do("touch 3 1100 90", "touch 4 1100 210");
+    Input.SetTouch(3, Vector2.zero, TouchPhase.Ended);
     Play.Do("release 4");
+    Assert.Equal(0, Axis("Vertical"));
   }
 
   [Fact]

@@ -17,8 +17,7 @@ namespace CnControls
 
 		private void Update()
 		{
-			// Only the first touch that begins or ends this frame is forwarded; the return also
-			// skips the mouse.
+			// Every touch that begins or ends this frame is forwarded.
 			for (var i = 0; i < CnInputManager.TouchCount; i++)
 			{
 				var touch = CnInputManager.GetTouch(i);
@@ -27,15 +26,16 @@ namespace CnControls
 				if (touch.phase == TouchPhase.Began)
 				{
 					_linkedDpad.OnPointerDown(PointerEventDataCache);
-				    return;
+				    continue;
 				}
 				if (touch.phase == TouchPhase.Ended)
 				{
 					_linkedDpad.OnPointerUp(PointerEventDataCache);
-				    return;
+				    continue;
 				}
 			}
 			// no touches, emulate with mouse
+			if (CnInputManager.TouchCount > 0) return;
 			// in Mouse pos & PointerID I use the fact that touches ID is always less than 10 (and usually starts from 0).
 			PointerEventDataCache.position = UnityEngine.Input.mousePosition;
 			// 255 stays clear of finger ids, so a mouse release never matches a touch press.
