@@ -189,6 +189,7 @@ public class TrackController : MonoBehaviour
       haveToReset = false;
     }
 
-    time += Time.smoothDeltaTime;
+    time += Time.deltaTime;
+    smoothPosition = SmoothPosition;
   }
 }

@@ -63,6 +63,7 @@ public class RaceTests
     Assert.Equal(new[] { "Inside.Wp0", "Outside.Wp0" }, branch.Select(w => w.name));
     Play.Do("wait 30");
     Assert.All(Player.cars.OfType<ControllerAI>(), c => Assert.True(c.trackInfo.lap >= 1));
+    Assert.All(Player.cars.OfType<ControllerAI>(), c => Assert.InRange(c.SmoothPosition, c.TrackPosition - 1, c.TrackPosition + 1));
   }
 
   [Fact]

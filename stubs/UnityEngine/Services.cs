@@ -10,7 +10,6 @@ namespace UnityEngine
   public static class Time
   {
     public static float deltaTime, time, timeScale = 1;
-    public static float smoothDeltaTime { get { return deltaTime; } }
   }
 
   /// <summary>Saved in a file in the working folder, so progress lasts between runs.</summary>
