@@ -28,9 +28,11 @@ public class CubemapCapturer : MonoBehaviour {
             tex.SetPixels(cubemap.GetPixels((CubemapFace)i).Reverse().ToArray());
 
             byte[] bytes = tex.EncodeToPNG();
-            string path = "d:\\Source\\Dropbox\\Public\\" + name + "_" + i + ".png";
+            string path = Path.Combine(Application.persistentDataPath, name + "_" + i + ".png");
             // One PNG per face, numbered 0..5 in CubemapFace order.
             File.WriteAllBytes(path, bytes);
+            Destroy(tex);
         }
+        Destroy(cubemap);
     }
 }

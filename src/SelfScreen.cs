@@ -36,9 +36,11 @@ public class SelfScreen : MonoBehaviour {
         screenShot.ReadPixels(new Rect(0, 0, resX, resY), 0, 0);
         RenderTexture.active = null;
         c.targetTexture = null;
+        Destroy(rt);
 
         byte[] bytes = screenShot.EncodeToPNG();
-        string path = "d:\\Source\\Dropbox\\Public\\" + "screen" + last + ".png";
+        Destroy(screenShot);
+        string path = Path.Combine(Application.persistentDataPath, "screen" + last + ".png");
         File.WriteAllBytes(path, bytes);
         PlayerPrefs.SetInt("LastScreenshot", last + 1);
     }

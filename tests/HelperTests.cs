@@ -5,7 +5,7 @@ using Xunit;
 
 public class HelperTests
 {
-  const string Folder = "d:\\Source\\Dropbox\\Public\\";
+  static readonly string Folder = Application.persistentDataPath + "/";
 
   /// <summary>Reads and deletes a PNG file; returns its width and height.</summary>
   static int[] PngSize(string path)

@@ -23,6 +23,8 @@ namespace UnityEngine
     public static bool operator !=(Object a, Object b) { return !(a == b); }
     public override bool Equals(object o) { return base.Equals(o); }
     public override int GetHashCode() { return base.GetHashCode(); }
+    /// <summary>Marks it destroyed, so it reads as null.</summary>
+    public static void Destroy(Object obj) { obj.destroyed = true; }
     public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Engine.Copy((GameObject)(Object)original); }
     public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     public static T[] FindObjectsOfType<T>() where T : Object

@@ -37,6 +37,8 @@ namespace UnityEngine
   {
     /// <summary>Set by Quit; the host stops.</summary>
     public static bool quitting;
+    /// <summary>The working folder, as for PlayerPrefs.txt.</summary>
+    public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
     public static void Quit() { quitting = true; }
     public static void OpenURL(string url) { Console.WriteLine("[open " + url + "]"); }
   }
