@@ -13,7 +13,7 @@ public class StartManager : MonoBehaviour
     int[] mas = new int[4] { 0, 1, 2, 3 };
     for (int i = 0; i < 4; i++)
     {
-      int randomIndex = UnityEngine.Random.Range(0, 4);
+      int randomIndex = UnityEngine.Random.Range(i, 4);
       int temp = mas[randomIndex];
       mas[randomIndex] = mas[i];
       mas[i] = temp;
