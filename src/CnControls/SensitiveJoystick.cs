@@ -10,13 +10,13 @@ namespace CnControls
 		public override void OnDrag (PointerEventData eventData)
 		{
 			base.OnDrag (eventData);
-			float i = HorizintalAxis.Value;
+			float i = HorizontalAxis.Value;
 			float j = VerticalAxis.Value;
 			// The curve is applied to the magnitude and the sign restored, e.g. -0.5 gives
 			// -curve(0.5); the default curve leaves values unchanged.
 			float sh = Mathf.Sign(i);
 			float sv = Mathf.Sign(j);
-			HorizintalAxis.Value = sh * SensitivityCurve.Evaluate(sh * i);
+			HorizontalAxis.Value = sh * SensitivityCurve.Evaluate(sh * i);
 			VerticalAxis.Value = sv * SensitivityCurve.Evaluate(sv * j);
 		}
 	}

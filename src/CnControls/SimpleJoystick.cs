@@ -15,7 +15,7 @@ namespace CnControls
 		public string HorizontalAxisName = "Horizontal";
 		public string VerticalAxisName = "Vertical";
 
-		protected VirtualAxis HorizintalAxis;
+		protected VirtualAxis HorizontalAxis;
 		protected VirtualAxis VerticalAxis;
 
 		private RectTransform _stickTransform;
@@ -29,15 +29,15 @@ namespace CnControls
 
 		private void OnEnable()
 		{
-			HorizintalAxis = HorizintalAxis ?? new VirtualAxis(HorizontalAxisName);
+			HorizontalAxis = HorizontalAxis ?? new VirtualAxis(HorizontalAxisName);
 			VerticalAxis = VerticalAxis ?? new VirtualAxis(VerticalAxisName);
-			CnInputManager.RegisterVirtualAxis(HorizintalAxis);
+			CnInputManager.RegisterVirtualAxis(HorizontalAxis);
 			CnInputManager.RegisterVirtualAxis(VerticalAxis);
 		}
 
 		private void OnDisable()
 		{
-			CnInputManager.UnregisterVirtualAxis(HorizintalAxis);
+			CnInputManager.UnregisterVirtualAxis(HorizontalAxis);
 			CnInputManager.UnregisterVirtualAxis(VerticalAxis);
 		}
 
@@ -52,7 +52,7 @@ namespace CnControls
 				vectorToStick = vectorToStick / vectorToStick.magnitude * MovementRange;
 				_stickTransform.anchoredPosition = _initialStickPosition + vectorToStick;
 			}
-			HorizintalAxis.Value = vectorToStick.x / MovementRange;
+			HorizontalAxis.Value = vectorToStick.x / MovementRange;
 			VerticalAxis.Value = vectorToStick.y / MovementRange;
 		}
 
@@ -64,7 +64,7 @@ namespace CnControls
 		public void OnPointerUp(PointerEventData eventData)
 		{
 			_stickTransform.anchoredPosition = _initialStickPosition;
-			HorizintalAxis.Value = 0f;
+			HorizontalAxis.Value = 0f;
 			VerticalAxis.Value = 0f;
 		}
 	}

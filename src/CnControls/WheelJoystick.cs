@@ -36,7 +36,7 @@ namespace CnControls
 
     public string HorizontalAxisName = "Horizontal";
     public float Sensitivity = 1;
-    protected VirtualAxis HorizintalAxis;
+    protected VirtualAxis HorizontalAxis;
 
     void Awake()
     {
@@ -59,13 +59,13 @@ namespace CnControls
     {
       // The same axis object is reused across enable cycles, so unregistering in OnDisable removes
       // the instance that was registered.
-      HorizintalAxis = HorizintalAxis ?? new VirtualAxis(HorizontalAxisName);
-      CnInputManager.RegisterVirtualAxis(HorizintalAxis);
+      HorizontalAxis = HorizontalAxis ?? new VirtualAxis(HorizontalAxisName);
+      CnInputManager.RegisterVirtualAxis(HorizontalAxis);
     }
 
     void OnDisable()
     {
-      CnInputManager.UnregisterVirtualAxis(HorizintalAxis);
+      CnInputManager.UnregisterVirtualAxis(HorizontalAxis);
     }
 
     public virtual void OnDrag(PointerEventData eventData)
@@ -98,11 +98,11 @@ namespace CnControls
 
     public float Value
     {
-      get { return HorizintalAxis.Value; }
+      get { return HorizontalAxis.Value; }
       set
       {
         // Sensitivity is applied after the clamp, so values above 1 push the axis past ±1.
-        HorizintalAxis.Value = Sensitivity * value;
+        HorizontalAxis.Value = Sensitivity * value;
         UpdateValue();
       }
     }
