@@ -41,10 +41,10 @@ public class CarInfo : MonoBehaviour
         this.carModel = carModel;
         // Base stat saved by Commit plus the per-car upgrade level, e.g. base 2 with upgrade 1
         // gives 3.
-        acceleration = PlayerPrefs.GetInt("Selected" + GradeType.Accel, 0) + PlayerPrefs.GetInt(CarUpgrades.querry(carModel, GradeType.Accel), 0);
-        speed = PlayerPrefs.GetInt("Selected" + GradeType.Speed, 0) + PlayerPrefs.GetInt(CarUpgrades.querry(carModel, GradeType.Speed), 0);
-        suspension = PlayerPrefs.GetInt("Selected" + GradeType.Susp, 0) + PlayerPrefs.GetInt(CarUpgrades.querry(carModel, GradeType.Susp), 0);
-        control = PlayerPrefs.GetInt("Selected" + GradeType.Steer, 0) + PlayerPrefs.GetInt(CarUpgrades.querry(carModel, GradeType.Steer), 0);
+        acceleration = PlayerPrefs.GetInt("Selected" + GradeType.Accel, 0) + PlayerPrefs.GetInt(CarUpgrades.query(carModel, GradeType.Accel), 0);
+        speed = PlayerPrefs.GetInt("Selected" + GradeType.Speed, 0) + PlayerPrefs.GetInt(CarUpgrades.query(carModel, GradeType.Speed), 0);
+        suspension = PlayerPrefs.GetInt("Selected" + GradeType.Susp, 0) + PlayerPrefs.GetInt(CarUpgrades.query(carModel, GradeType.Susp), 0);
+        control = PlayerPrefs.GetInt("Selected" + GradeType.Steer, 0) + PlayerPrefs.GetInt(CarUpgrades.query(carModel, GradeType.Steer), 0);
         drive = (CarDriveType)PlayerPrefs.GetInt("SelectedDrive", 0);
     }
 

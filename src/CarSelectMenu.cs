@@ -36,7 +36,7 @@ public struct CarUpgrades {
     /// <summary>
     /// PlayerPrefs key for one car's upgrade, e.g. car 1 and Speed give "Grade1_Speed".
     /// </summary>
-    public static string querry (int car, GradeType grade) {
+    public static string query (int car, GradeType grade) {
         return "Grade" + car.ToString() + "_" + grade.ToString();
     }
 }
@@ -84,15 +84,15 @@ public class CarSelectMenu : MonoBehaviour {
         return -1;
     }
 
-    int _getQuerry (int car, GradeType grade) {
-        return PlayerPrefs.GetInt(CarUpgrades.querry(car, grade), 0);
+    int _getQuery (int car, GradeType grade) {
+        return PlayerPrefs.GetInt(CarUpgrades.query(car, grade), 0);
     }
     /// <summary>
     /// Updates the cached level and the stored level together so the screen and a later race match.
     /// </summary>
-    void _setQuerry (int value, int car, GradeType grade) {
+    void _setQuery (int value, int car, GradeType grade) {
         grades[car][grade] = value;
-        PlayerPrefs.SetInt(CarUpgrades.querry(car, grade), value);
+        PlayerPrefs.SetInt(CarUpgrades.query(car, grade), value);
     }
 
     public void RewardMoney () {
@@ -120,7 +120,7 @@ public class CarSelectMenu : MonoBehaviour {
         }
         for (int car = 0; car < manager.cars.Length; car++)
             for (int grade = 0; grade < 4; grade++){
-                grades[car][(GradeType)grade] = _getQuerry(car, (GradeType)grade);
+                grades[car][(GradeType)grade] = _getQuery(car, (GradeType)grade);
                 if (grades[car][(GradeType)grade] == 2) gradeButtons[grade].gameObject.SetActive(false);
             }
         ShowCar();
@@ -147,7 +147,7 @@ public class CarSelectMenu : MonoBehaviour {
         // Both checks are needed: a maxed grade gives -1, and the player must afford the price.
         if (cost > 0 && manager.MoneyCount >= cost){
             manager.MoneyCount -= cost;
-            _setQuerry(grades[selectedCar][type] + 1, selectedCar, type);
+            _setQuery(grades[selectedCar][type] + 1, selectedCar, type);
         }
         ShowCar();
     }
