@@ -23,25 +23,25 @@ public class PlayerComponentTemplate : MonoBehaviour {
     /// </summary>
     public void Spawn (Transform p) {
         GameObject prefab = SelectModel(PlayerPrefs.GetInt("SelectedCar", 0));
-        var spawnPoint = GameObject.Instantiate(prefab);
-        spawnPoint.transform.position = p.position;
-        spawnPoint.transform.rotation = p.rotation;
-        spawnPoint.transform.localScale = p.localScale;
-        spawnPoint.SetActive(true);
+        var spawnedCar = GameObject.Instantiate(prefab);
+        spawnedCar.transform.position = p.position;
+        spawnedCar.transform.rotation = p.rotation;
+        spawnedCar.transform.localScale = p.localScale;
+        spawnedCar.SetActive(true);
 
-        gameObject.AddComponent<CarUserCNControl>().m_Car = spawnPoint.GetComponent<CarController>();
+        gameObject.AddComponent<CarUserCNControl>().m_Car = spawnedCar.GetComponent<CarController>();
         var controller = gameObject.AddComponent<PlayerTrackController>();
         // Shares the enemy list and adds the player, so one list ranks all cars.
         controller.cars = enemies;
         controller.cars.Add(controller);
-        controller.car = spawnPoint.GetComponent<CarController>();
+        controller.car = spawnedCar.GetComponent<CarController>();
         controller.track = track;
         GetComponent<CarInfo>().controller = controller;
 
         slider.car = GetComponent<CarInfo>();
 
         TransformFollowAndSee tl = gameObject.AddComponent<TransformFollowAndSee>();
-        tl.position = spawnPoint.transform;
+        tl.position = spawnedCar.transform;
         // This object follows the car closely; the camera, set up below, follows it more loosely.
         tl.smoothMove = 1000;
         tl.smoothRotate = 5;

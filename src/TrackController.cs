@@ -34,7 +34,7 @@ public class TrackController : MonoBehaviour
   private float reset = -1;
   private float reset2 = -1;
   private bool haveToReset;
-  private Coroutine s;
+  private Coroutine resetRoutine;
 
   /// <summary>
   /// Stays at 1e7 until the lap count reaches MaxLaps.
@@ -170,10 +170,10 @@ public class TrackController : MonoBehaviour
     }
 
     // Once the car moves normally again, the pending reset is cancelled.
-    if (!haveToReset && s != null)
+    if (!haveToReset && resetRoutine != null)
     {
-      StopCoroutine(s);
-      s = null;
+      StopCoroutine(resetRoutine);
+      resetRoutine = null;
     }
 
     // The reset is armed when speed is under 1% of MaxSpeed or the height is outside -33..-10.
@@ -181,7 +181,7 @@ public class TrackController : MonoBehaviour
     {
       // Only one reset coroutine runs per stuck episode.
       if (!haveToReset)
-        s = StartCoroutine(dropReset());
+        resetRoutine = StartCoroutine(dropReset());
       haveToReset = true;
     }
     else

@@ -10,14 +10,14 @@ namespace CnControls
 		public override void OnDrag (PointerEventData eventData)
 		{
 			base.OnDrag (eventData);
-			float i = HorizontalAxis.Value;
-			float j = VerticalAxis.Value;
+			float h = HorizontalAxis.Value;
+			float v = VerticalAxis.Value;
 			// The curve is applied to the magnitude and the sign restored, e.g. -0.5 gives
 			// -curve(0.5); the default curve leaves values unchanged.
-			float sh = Mathf.Sign(i);
-			float sv = Mathf.Sign(j);
-			HorizontalAxis.Value = sh * SensitivityCurve.Evaluate(sh * i);
-			VerticalAxis.Value = sv * SensitivityCurve.Evaluate(sv * j);
+			float sh = Mathf.Sign(h);
+			float sv = Mathf.Sign(v);
+			HorizontalAxis.Value = sh * SensitivityCurve.Evaluate(sh * h);
+			VerticalAxis.Value = sv * SensitivityCurve.Evaluate(sv * v);
 		}
 	}
 }
