@@ -37,8 +37,7 @@ public class CarInfo : MonoBehaviour
         // AI cars keep their inspector values, so only the player's car reads PlayerPrefs.
         if (controller.car.GetComponent<CarAIControl>() != null) return;
         controller.car.GetComponent<Rigidbody>().mass = 1200;
-        int carModel = PlayerPrefs.GetInt("SelectedCar", 0);
-        this.carModel = carModel;
+        carModel = PlayerPrefs.GetInt("SelectedCar", 0);
         // Base stat saved by Commit plus the per-car upgrade level, e.g. base 2 with upgrade 1
         // gives 3.
         acceleration = PlayerPrefs.GetInt("Selected" + GradeType.Accel, 0) + PlayerPrefs.GetInt(CarUpgrades.query(carModel, GradeType.Accel), 0);

@@ -41,12 +41,11 @@ public class FinishList : MonoBehaviour {
         if (player) t.color = new Color(0.96f, 0, 0);
     }
     public void Show (List<TrackController> cars) {
-        bool q = true;
         // Sorts in place by finish time, so the caller's list ends up in finish order.
         cars.Sort((x, y) => x.FinishTime.CompareTo(y.FinishTime));
         for (int i = 0; i < cars.Count; i++){
             // Every AI row gets a random tag and name, so these are new on each Show.
-            AddRecord(i+1, cars[i].gameObject.GetComponent<PlayerTrackController>() == q, "["+tags[Random.Range(0, tags.Length)]+"] " + names[Random.Range(0, names.Length)]);
+            AddRecord(i+1, cars[i].gameObject.GetComponent<PlayerTrackController>() == true, "["+tags[Random.Range(0, tags.Length)]+"] " + names[Random.Range(0, names.Length)]);
             if (cars[i].gameObject.GetComponent<PlayerTrackController>()) {
                 // Prize is (4 - index)² × 100: 1st 1600, 2nd 900, 3rd 400, 4th 0.
                 int l = 4 - i;

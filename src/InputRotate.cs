@@ -13,7 +13,6 @@ public class InputRotate : MonoBehaviour
     private void FixedUpdate()
     {
         // Scaled by frame time and sense, so the turn rate does not depend on frame rate.
-        float a = CnInputManager.GetAxis("Horizontal") * Time.deltaTime * sense;
-        transform.Rotate(0, 0, a);
+        transform.Rotate(0, 0, CnInputManager.GetAxis("Horizontal") * Time.deltaTime * sense);
     }
 }

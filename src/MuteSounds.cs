@@ -12,7 +12,7 @@ public class MuteSounds : MonoBehaviour {
         Set();
     }
     public static bool GetMuteState () {
-        return PlayerPrefs.GetInt("SettingsSound", 1) == 1 ? true : false;
+        return PlayerPrefs.GetInt("SettingsSound", 1) == 1;
     }
     public static void Set () {
         AudioListener l = GameObject.FindObjectOfType<AudioListener>();

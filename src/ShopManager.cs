@@ -34,10 +34,8 @@ public class ShopManager : MonoBehaviour {
     public void Show () {
         // Ownership is stored as "Has" + index; car 0 has no flag and counts as owned by its own
         // cost.
-        int d = PlayerPrefs.GetInt("Has2", 0);
-        int t = PlayerPrefs.GetInt("Has1", 0);
-        if (t != 0) cars[1].cost = -1;
-        if (d != 0) cars[2].cost = -1;
+        if (PlayerPrefs.GetInt("Has1", 0) != 0) cars[1].cost = -1;
+        if (PlayerPrefs.GetInt("Has2", 0) != 0) cars[2].cost = -1;
 
         SelectedCar = 0;
         ShowCar();

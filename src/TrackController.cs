@@ -92,8 +92,7 @@ public class TrackController : MonoBehaviour
     if ((car.transform.position - current.transform.position).sqrMagnitude < 4)
       return;
 
-    Quaternion rot = Quaternion.LookRotation(next[0].transform.position - current.transform.position);
-    car.transform.rotation = rot;
+    car.transform.rotation = Quaternion.LookRotation(next[0].transform.position - current.transform.position);
     car.transform.position = current.transform.position;
 
     car.GetComponent<Rigidbody>().velocity = Vector3.zero;

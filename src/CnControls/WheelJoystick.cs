@@ -79,7 +79,7 @@ namespace CnControls
       anchoredPos.y = _intermediateStickPosition.y;
       _stickTransform.anchoredPosition = anchoredPos;
 
-      Vector2 vectorToStick = new Vector2(anchoredPos.x, anchoredPos.y) - _intermediateStickPosition;
+      Vector2 vectorToStick = anchoredPos - _intermediateStickPosition;
 
       float magnitude = vectorToStick.magnitude;
       Vector2 normalizedToStick = vectorToStick / magnitude;
@@ -92,8 +92,7 @@ namespace CnControls
       }
 
       // Example: MovementRange 50 and an offset of 25 gives 0.5. Offsets beyond the range give ±1.
-      float deltaX = Mathf.Clamp(vectorToStick.x * _oneOverMovementRange, -1, 1);
-      Value = deltaX;
+      Value = Mathf.Clamp(vectorToStick.x * _oneOverMovementRange, -1, 1);
     }
 
     public float Value
