@@ -9,11 +9,6 @@ public class AIControllerTemplate : MonoBehaviour {
 	public PlayerComponentTemplate player;
 
 
-	public AIControllerTemplate() {
-
-	}
-
-
 	private GameObject SelectModel(int i) {
 		return CarModels.transform.GetChild(i).gameObject;
 	}

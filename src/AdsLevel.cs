@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using Heyzap;
 
 public class AdsLevel : MonoBehaviour {
-	public AdsLevel() { }
 
 
 

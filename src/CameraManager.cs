@@ -8,8 +8,6 @@ public class CameraManager : MonoBehaviour {
 
 	public TransformFollowAndSee camera;
 
-	public CameraManager() {}
-
 
 	/// <summary>
 	/// Both lists need an entry 0 and must be indexed in step, as Place uses the same i for both.
