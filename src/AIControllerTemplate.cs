@@ -18,22 +18,22 @@ public class AIControllerTemplate : MonoBehaviour {
 		// Random.Range with ints never returns the upper bound, so any child index can be picked;
 		// an empty CarModels makes GetChild fail.
 		GameObject car = SelectModel(Random.Range(0,CarModels.transform.childCount));
-		GameObject c = Instantiate(car);
-		c.transform.position = p.position;
-		c.transform.rotation = p.rotation;
-		c.transform.localScale = p.localScale;
+		GameObject spawnedCar = Instantiate(car);
+		spawnedCar.transform.position = p.position;
+		spawnedCar.transform.rotation = p.rotation;
+		spawnedCar.transform.localScale = p.localScale;
 		// The copy starts from rest at the spawn point.
-		c.GetComponent<Rigidbody>().velocity = Vector3.zero;
-		c.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+		spawnedCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		spawnedCar.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		// Activated only after it has been placed and its motion cleared.
-		c.SetActive (true);
+		spawnedCar.SetActive (true);
 		// cc is the spawned car's CarController; only the AI drives it.
-		CarController cc = c.GetComponent<CarController> ();
-		CarAIControl ai = c.AddComponent<CarAIControl>();
+		CarController cc = spawnedCar.GetComponent<CarController> ();
+		CarAIControl ai = spawnedCar.AddComponent<CarAIControl>();
 		cc.SetTractionControlValue (1f);
 		ControllerAI controllerAI = gameObject.AddComponent<ControllerAI>();
 
-		controllerAI.c = ai;
+		controllerAI.ai = ai;
 		controllerAI.car = cc;
 		controllerAI.track = track;
 
@@ -45,7 +45,7 @@ public class AIControllerTemplate : MonoBehaviour {
 		GetComponent<CarInfo> ().controller = controllerAI;
 		slider.car = GetComponent<CarInfo>();
 		TransformFollowAndSee followAndSee = gameObject.AddComponent<TransformFollowAndSee>();
-		followAndSee.position = c.transform;
+		followAndSee.position = spawnedCar.transform;
 		followAndSee.smoothMove = 1000f;
 		followAndSee.smoothRotate = 5f;
 

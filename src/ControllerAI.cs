@@ -4,13 +4,13 @@ using UnityStandardAssets.Vehicles.Car;
 
 public class ControllerAI : TrackController
 {
-	public CarAIControl c;
+	public CarAIControl ai;
 	private void Awake()
 	{
-		c = GetComponent<CarAIControl>();
+		ai = GetComponent<CarAIControl>();
 	}
 	public void SetTarget(Transform t){
-		c.SetTarget(t);
+		ai.SetTarget(t);
 	}
 	/// <summary>
 	/// Picks one of the next points at random to split AI routes; with none, the old target stays.

@@ -46,7 +46,7 @@ public class RaceTests
     var slots = Play.Find<Transform>("StartManager").Cast<Transform>().Select(t => t.position.ToString()).ToList();
     Assert.Equal(slots.OrderBy(p => p), cars.Select(c => c.car.transform.position.ToString()).OrderBy(p => p));
     Assert.Equal("Car1(Clone)", Player.car.name);
-    Assert.All(cars.OfType<ControllerAI>(), c => Assert.Same(c.car, c.c.GetComponent<CarController>()));
+    Assert.All(cars.OfType<ControllerAI>(), c => Assert.Same(c.car, c.ai.GetComponent<CarController>()));
     Assert.All(cars.OfType<ControllerAI>(), c => Assert.Null(c.GetComponent<CarUserCNControl>()));
     var follow = Play.Find<TransformFollowAndSee>("Camera");
     Assert.Equal(new[] { "Seat", "Look" }, new[] { follow.position.name, follow.lookAt.name });
