@@ -11,9 +11,9 @@ public class StartManager : MonoBehaviour
     // Shuffles the four start slots so the three AI cars and the player each get a different
     // child. This needs at least four children.
     int[] slots = new int[4] { 0, 1, 2, 3 };
-    for (int i = 0; i < 4; i++)
+    for (int i = 0; i < slots.Length; i++)
     {
-      int randomIndex = UnityEngine.Random.Range(i, 4);
+      int randomIndex = UnityEngine.Random.Range(i, slots.Length);
       int temp = slots[randomIndex];
       slots[randomIndex] = slots[i];
       slots[i] = temp;
