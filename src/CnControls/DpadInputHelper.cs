@@ -26,12 +26,10 @@ namespace CnControls
 				if (touch.phase == TouchPhase.Began)
 				{
 					_linkedDpad.OnPointerDown(PointerEventDataCache);
-				    continue;
 				}
 				if (touch.phase == TouchPhase.Ended)
 				{
 					_linkedDpad.OnPointerUp(PointerEventDataCache);
-				    continue;
 				}
 			}
 			// no touches, emulate with mouse
